@@ -35,7 +35,7 @@ void Show()
 {
     Console.WriteLine("screens: " + string.Join(", ", scene.ui.UIScreen.Where(s => s.activeSelf).Select(s => s.name).DefaultIfEmpty("game")));
     Console.WriteLine("texts: " + string.Join(" | ", Engine.Running<Text>().Select(t => t.gameObject.name + " \"" + t.text + "\"")));
-    if (scene.continueButton.gameObject.activeInHierarchy)
+    if (scene.gameOver.activeSelf)
         Console.WriteLine("continue button: " + (scene.continueButton.interactable ? "can be tapped" : "cannot be tapped"));
     Console.WriteLine($"player: color {scene.currentColor.value}, height {scene.player.transform.position.y:0.00}");
     foreach (Gate g in Engine.Running<Gate>())

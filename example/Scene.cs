@@ -223,7 +223,7 @@ public class Scene
     /// <summary>The engine sends a click only to a button that shows and is interactable.</summary>
     static bool Tap(Button button, Action click)
     {
-        if (!button.gameObject.activeInHierarchy || !button.interactable) return false;
+        if (!Engine.Running<Button>().Contains(button) || !button.interactable) return false;
         click();
         return true;
     }
