@@ -37,7 +37,7 @@ void Show()
     Console.WriteLine("texts: " + string.Join(" | ", Engine.Running<Text>().Select(t => t.gameObject.name + " \"" + t.text + "\"")));
     if (scene.gameOver.activeSelf)
         Console.WriteLine("continue button: " + (scene.continueButton.interactable ? "can be tapped" : "cannot be tapped"));
-    Console.WriteLine($"player: color {scene.currentColor.value}, height {scene.player.transform.position.y:0.00}");
+    Console.WriteLine($"player: color {scene.currentColor.value}, height {scene.player.transform.position.y:0.00}; slider: {scene.colorSlider.colorSprites.Count} colors; speed {scene.generator.speed}");
     foreach (Gate g in Engine.Running<Gate>())
         Console.WriteLine($"gate: color {g.randomColor}, distance {scene.Distance(g):0.00}");
 }

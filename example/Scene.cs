@@ -228,17 +228,17 @@ public class Scene
         return true;
     }
 
-    /// <summary>One frame, then the trigger contacts: a gate's ring reaches the player once its
-    /// distance in x and z reaches the gate's radius.</summary>
+    /// <summary>The trigger contacts, as the engine's physics does before each frame: a gate's ring
+    /// reaches the player once its distance in x and z reaches the gate's radius. Then the frame.</summary>
     public void Frame(float deltaTime)
     {
-        Engine.Step(deltaTime);
         foreach (Gate g in Engine.Running<Gate>())
         {
             BoxCollider c = g.GetComponent<BoxCollider>();
             if (c.enabled && Distance(g) >= g.gateSize.radius && touched.Add(g))
                 player.OnTriggerEnter(c);
         }
+        Engine.Step(deltaTime);
     }
 
     public void Wait(float seconds)

@@ -42,7 +42,8 @@ public class GameTests
     {
         Gate g = Coming();
         scene.TapColor(ownColor ? g.randomColor : (g.randomColor + 1) % scene.currentColors.items.Count);
-        while (scene.Distance(g) < g.gateSize.radius) Frames(1);
+        for (int i = 0; i < 600 && scene.Distance(g) < g.gateSize.radius; i++) Frames(1);
+        Frames(1);
         return g;
     }
 
@@ -56,7 +57,7 @@ public class GameTests
         Gate first = Coming();
         scene.TapColor(first.randomColor);
         int frames = 0;
-        while (Engine.Running<Gate>().Count < 2) { Frames(1); frames++; }
+        for (; frames < 600 && Engine.Running<Gate>().Count < 2; frames++) Frames(1);
         Assert.Equal(first.gateSize.distance / 6, frames / 60f, 1 / 30f);
         Assert.Equal(6 * frames / 60f, scene.Distance(first), 0.01);
         foreach (Gate g in Engine.Running<Gate>())
@@ -108,14 +109,13 @@ public class GameTests
     public void AfterGateByLevelGatesTheLevelRises()
     {
         scene.TapPlay();
-        Gate last = null;
-        for (int i = 0; i < 5; i++) last = Pass();
+        for (int i = 0; i < 4; i++) Pass();
         Assert.Equal(0, scene.level.value);
-        Gate next = Pass();
+        Gate last = Pass();
         Assert.Equal(1, scene.level.value);
         Assert.Equal(7, scene.generator.speed);
         Assert.Equal(6, last.speed);
-        Assert.Equal(7, next.speed);
+        Assert.Equal(7, Coming().speed);
         Assert.Equal(5, scene.currentColors.items.Count);
         Assert.Contains("Sound: Level Up", console.ToString());
         Assert.Equal(5, scene.colorSlider.colorSprites.Count);
