@@ -180,10 +180,13 @@ namespace UnityEngine
             }
             foreach (Routine r in routines.ToArray())
                 if (!r.owner.enabled) routines.Remove(r);
-                else if (frameCount > r.frame && Time.time + 1e-4f >= r.at) Resume(r);
+                else if (frameCount > r.frame && Due(r.at)) Resume(r);
             foreach (var d in dying.ToArray())
-                if (Time.time + 1e-4f >= d.at) Kill(d.obj);
+                if (Due(d.at)) Kill(d.obj);
         }
+
+        /// <summary>Whether game time has reached the given time, within the rounding of summed frames.</summary>
+        static bool Due(float at) => Time.time + 1e-4f >= at;
 
         /// <summary>The components of type T on objects active in the hierarchy.</summary>
         public static List<T> Running<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
