@@ -23,10 +23,7 @@ public class GameTests
         scene = new Scene();
     }
 
-    void Frames(int n)
-    {
-        for (int i = 0; i < n; i++) scene.Frame(1 / 60f);
-    }
+    void Frames(int n) => scene.Wait(n / 60f);
 
     /// <summary>Runs frames until a gate is on its way to the player, and returns it.</summary>
     Gate Coming()
