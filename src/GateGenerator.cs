@@ -118,16 +118,16 @@ public class GateGenerator : MonoBehaviour
     {
         GameObject g = Instantiate(gate, transform);
         g.transform.eulerAngles = new Vector3(0, Random.Range(0, 360), 0);
-        Gate gg = g.GetComponent<Gate>();
-        gg.gateGenerator = this;
+        Gate newGate = g.GetComponent<Gate>();
+        newGate.gateGenerator = this;
 
         int size = Random.Range(0, gateSizes.Count);
-        gg.SetSize(gateSizes[size]);
+        newGate.SetSize(gateSizes[size]);
 
         // Speed is copied once at spawn.
-        gg.speed = speed;
+        newGate.speed = speed;
         gateCreated++;
-        gates.Add(gg);
+        gates.Add(newGate);
         // Time for this gate to travel its own gap. Distance 5 at speed 6 gives about 0.83 s.
         gateTimer = gateSizes[size].distance / speed;
     }
