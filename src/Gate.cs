@@ -49,10 +49,10 @@ public class Gate : MonoBehaviour
     public void SetRandomColor(int color)
     {
         randomColor = color;
-        Color cc = colorPalette.items[color];
-        gateRenderer.material.color = cc;
+        Color gateColor = colorPalette.items[color];
+        gateRenderer.material.color = gateColor;
         // The death particles take the gate color. The three-argument Color sets alpha to 1.
-        charAnimation.deathParticles.GetComponent<ParticleSystemRenderer>().material.SetColor("_TintColor", new Color(cc.r,cc.g,cc.b));
+        charAnimation.deathParticles.GetComponent<ParticleSystemRenderer>().material.SetColor("_TintColor", new Color(gateColor.r,gateColor.g,gateColor.b));
 
     }
 
