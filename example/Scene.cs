@@ -284,7 +284,8 @@ public class Scene
         return a;
     }
 
-    static void On(GameObject host, GameEvent e, Action response)
+    /// <summary>A listener on host that answers e with response, as the inspector wires one.</summary>
+    public static void On(GameObject host, GameEvent e, Action response)
     {
         GameEventListener listener = host.AddComponent<GameEventListener>();
         listener.Event = e;

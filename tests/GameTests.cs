@@ -296,10 +296,7 @@ public class GameTests
 
         var onceObject = new GameObject("Once");
         onceObject.SetActive(false);
-        GameEventListener once = onceObject.AddComponent<GameEventListener>();
-        once.Event = scene.colorChange;
-        once.Response = new UnityEngine.Events.UnityEvent();
-        once.Response.AddListener(() => onceObject.SetActive(false));
+        Scene.On(onceObject, scene.colorChange, () => onceObject.SetActive(false));
         onceObject.SetActive(true);
         scene.TapColor(0);
         Assert.False(onceObject.activeSelf);
